@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AIController : MonoBehaviour
+{
+    public bool isLevel1;
+}

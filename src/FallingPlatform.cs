@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FallingPlatform : MonoBehaviour
+{
+    public bool isOn;
+}
