@@ -393,6 +393,7 @@ public class Level1Manager : MonoBehaviour
     {
         instance.dialogSystem.textFile = text;
         instance.dialogSystem.GetTextFromFile(text);
+        instance.dialogSystem.gameObject.SetActive(true);
     }
 
     /// <summary>
