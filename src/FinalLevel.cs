@@ -20,7 +20,7 @@ public class FinalLevel : MonoBehaviour
         if(hasKey && Level1Manager.IsFinished()){
             boxText.text = "Press \"Up\" to pass this game!";
         }
-        if(Input.GetKeyDown(KeyCode.UpArrow) && Level1Manager.IsFinished()){
+        if(Input.GetKeyDown(KeyCode.UpArrow) && canNext && Level1Manager.IsFinished()){
             SceneManager.LoadScene(scenceIndex);
         } 
     }
