@@ -3,8 +3,6 @@ using Xunit;
 
 public class EmotionPuzzleTests
 {
-    private static (int, int, int) Levels() => (EmotionSliderControl.fearLevel, EmotionSliderControl.angerLevel, EmotionSliderControl.happinessLevel);
-
     private static Level1Scene Started(string dialogText = "A\nHello")
     {
         Level1Scene scene = new Level1Scene(dialogText);
@@ -61,7 +59,7 @@ public class EmotionPuzzleTests
         dialog.OpenActionMenu();
         scene.actions.ConfirmAction();
         Assert.Equal(3, HeartControl.currentNun);
-        Assert.Equal((1, 1, 1), Levels());
+        Assert.Equal((1, 1, 1), Scene.Levels());
     }
 
     [Fact]
@@ -75,7 +73,7 @@ public class EmotionPuzzleTests
         Assert.Contains("can't do action: Gift", scene.manager.tipText.text);
         Assert.True(scene.manager.tipBox.gameObject.activeSelf);
         Assert.Equal(2, HeartControl.currentNun);
-        Assert.Equal((1, 1, 1), Levels());
+        Assert.Equal((1, 1, 1), Scene.Levels());
         scene.actions.ConfirmAction();
         Assert.Equal(2, HeartControl.currentNun);
         Host.Frame(0.02f);
@@ -86,7 +84,7 @@ public class EmotionPuzzleTests
         Take(scene, 1);
         Assert.Contains("not the correct action", scene.manager.tipText.text);
         Assert.Equal(1, HeartControl.currentNun);
-        Assert.NotEqual((1, 1, 1), Levels());
+        Assert.NotEqual((1, 1, 1), Scene.Levels());
 
         Level1Manager.SetEmotions(1, 1, 1);
         scene.manager.hasGift = true;
@@ -94,13 +92,13 @@ public class EmotionPuzzleTests
         Take(scene, 2);
         Assert.Contains("does not always get correct result", scene.manager.tipText.text);
         Assert.Equal(1, HeartControl.currentNun);
-        Assert.NotEqual((1, 1, 1), Levels());
+        Assert.NotEqual((1, 1, 1), Scene.Levels());
 
         Level1Manager.SetEmotions(1, 1, 1);
         scene.manager.giftPro = -1;
         Take(scene, 2);
         Scene.Run(0.1f);
-        Assert.Equal((1, 1, 2), Levels());
+        Assert.Equal((1, 1, 2), Scene.Levels());
         Assert.Equal(2, scene.sliders.happinessSlider.value);
         Assert.False(scene.manager.isFinished);
 
@@ -109,7 +107,7 @@ public class EmotionPuzzleTests
         Assert.Contains("Congratulation", scene.manager.tipText.text);
         Assert.True(scene.manager.isFinished);
         Scene.Run(3);
-        Assert.Equal((0, 0, 2), Levels());
+        Assert.Equal((0, 0, 2), Scene.Levels());
         Assert.Equal("Thank you, I feel much better now!", scene.dialog.textLabel.text);
         Scene.Run(3);
         Assert.False(scene.manager.tipBox.gameObject.activeSelf);
@@ -162,13 +160,13 @@ public class EmotionPuzzleTests
         {
             Level1Manager.SetEmotions(f, a, h);
             Take(scene, action);
-            Assert.Equal(after, Levels());
+            Assert.Equal(after, Scene.Levels());
         }
         for (int x = 0; x < 200; x++)
         {
             Level1Manager.SetEmotions(1, 1, 1);
             Take(scene, 1);
-            Assert.NotEqual((1, 1, 1), Levels());
+            Assert.NotEqual((1, 1, 1), Scene.Levels());
         }
     }
 

@@ -3,8 +3,6 @@ using Xunit;
 
 public class LevelTests
 {
-    private static (int, int, int) Levels() => (EmotionSliderControl.fearLevel, EmotionSliderControl.angerLevel, EmotionSliderControl.happinessLevel);
-
     // The kid as the level scenes hold it: its capsule, its rigidbody, its AI and its route, and
     // ground under it on layer 8.
     private static T Kid<T>(Transform player) where T : Component, new()
@@ -128,7 +126,7 @@ public class LevelTests
         Scene.Run(2);
         Assert.True(scene.manager.isFinal);
         Assert.Equal("How do I feel?", scene.dialog.textLabel.text);
-        Assert.Contains(Levels(), new[] { (2, 1, 1), (1, 2, 1), (1, 1, 0) });
+        Assert.Contains(Scene.Levels(), new[] { (2, 1, 1), (1, 2, 1), (1, 1, 0) });
 
         scene.manager.isFinished = true;
         player.position = new Vector2(50, 0);
@@ -261,7 +259,7 @@ public class LevelTests
         Scene.Run(12);
         Assert.True(scene.manager.isFinal);
         Assert.Equal("How do I feel now?", scene.dialog.textLabel.text);
-        Assert.Equal((1, 1, 1), Levels());
+        Assert.Equal((1, 1, 1), Scene.Levels());
         Assert.InRange(route.transform.position.x, 30, 30.2f);
     }
 

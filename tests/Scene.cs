@@ -10,6 +10,8 @@ using Xunit;
 /// </summary>
 public static class Scene
 {
+    public static (int, int, int) Levels() => (EmotionSliderControl.fearLevel, EmotionSliderControl.angerLevel, EmotionSliderControl.happinessLevel);
+
     public static Transform Player(float x, float y = 0)
     {
         return Level1Scene.Add<CapsuleCollider2D>("player", x, y, "PlayerController").transform;

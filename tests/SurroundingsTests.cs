@@ -5,8 +5,6 @@ using Xunit;
 
 public class SurroundingsTests
 {
-    private static (int, int, int) Levels() => (EmotionSliderControl.fearLevel, EmotionSliderControl.angerLevel, EmotionSliderControl.happinessLevel);
-
     [Fact]
     public void SignShowsItsTextOnEOnlyNearIt()
     {
@@ -144,7 +142,7 @@ public class SurroundingsTests
 
         Land();
         Assert.Equal(new[] { "Shock" }, emote.triggers);
-        Assert.Equal((2, 2, 0), Levels());
+        Assert.Equal((2, 2, 0), Scene.Levels());
 
         Level1Manager.SetEmotions(1, 1, 1);
         Land(climbing: true);
@@ -156,12 +154,12 @@ public class SurroundingsTests
         scene.kid.transform.position = new Vector2(0, 0);
         Host.Frame(0.02f);
         Assert.Equal(2, emote.triggers.Count);
-        Assert.Equal((2, 2, 0), Levels());
+        Assert.Equal((2, 2, 0), Scene.Levels());
 
         Level1Manager.SetEmotions(1, 1, 1);
         scene.manager.isFinal = true;
         Land();
         Assert.Equal(3, emote.triggers.Count);
-        Assert.Equal((1, 1, 1), Levels());
+        Assert.Equal((1, 1, 1), Scene.Levels());
     }
 }
