@@ -54,7 +54,7 @@ public class LevelTests
         TriggersDetection detection = Level1Scene.Add<TriggersDetection>("detection");
         detection.sc = new[] { byPlayer, byKid };
         detection.l2m = route;
-        Transform player = Scene.Player(0);
+        Scene.Player(0);
         Scene.Run(0.1f);
         Assert.True(byPlayer.off.activeSelf);
 
