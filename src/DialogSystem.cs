@@ -101,14 +101,14 @@ public class DialogSystem : MonoBehaviour
         textList.Clear();
         index = 0;
 
-        // Lines keep any trailing '\r'. Typing stops one character short, and the full line is set
+        // Lines drop any trailing '\r'. Typing stops one character short, and the full line is set
         // afterwards.
         var lineData = file.text.Split('\n');
 
         foreach (var line in lineData)
         {
 
-            textList.Add(line);
+            textList.Add(line.TrimEnd('\r'));
 
         }
 

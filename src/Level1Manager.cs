@@ -39,10 +39,11 @@ public class Level1Manager : MonoBehaviour
 
     private void Awake()
     {
-        // A duplicate has only this component destroyed, and it still becomes the instance.
+        // A duplicate has only this component destroyed, and the first stays the instance.
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -396,14 +397,17 @@ public class Level1Manager : MonoBehaviour
         instance.dialogSystem.gameObject.SetActive(true);
     }
 
+    private Coroutine closeTip;
+
     /// <summary>
-    /// Every call queues its own close timer, so an earlier timer can close a later tip early.
+    /// Every call stops the earlier close timer, so each tip stays its full time.
     /// </summary>
     public static void ShowTip(string input, float time = 5)
     {
         instance.tipText.text = input;
         instance.tipBox.gameObject.SetActive(true);
-        instance.StartCoroutine(instance.CloseTipBox(time));
+        if (instance.closeTip != null) instance.StopCoroutine(instance.closeTip);
+        instance.closeTip = instance.StartCoroutine(instance.CloseTipBox(time));
     }
 
     private IEnumerator CloseTipBox(float time)

@@ -36,11 +36,11 @@ public class Level2Manager : MonoBehaviour
 
     private void Awake()
     {
-        // A second manager only has this component destroyed, yet the assignment below still runs,
-        // so the newest manager becomes the instance.
+        // A second manager only has this component destroyed, and the first stays the instance.
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -424,15 +424,17 @@ public class Level2Manager : MonoBehaviour
         instance.dialogSystem.GetTextFromFile(text);
     }
 
+    private Coroutine closeTip;
+
     /// <summary>
-    /// Each call starts its own close timer without stopping earlier ones, so an older timer can
-    /// hide a newer tip before its own 5 seconds run out.
+    /// Each call stops the earlier close timer, so a newer tip stays its full 5 seconds.
     /// </summary>
     public static void ShowTip(string input)
     {
         instance.tipText.text = input;
         instance.tipBox.gameObject.SetActive(true);
-        instance.StartCoroutine(instance.CloseTipBox(5f));
+        if (instance.closeTip != null) instance.StopCoroutine(instance.closeTip);
+        instance.closeTip = instance.StartCoroutine(instance.CloseTipBox(5f));
     }
 
     private IEnumerator CloseTipBox(float time)

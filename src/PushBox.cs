@@ -31,6 +31,12 @@ public class PushBox : MonoBehaviour
         // Getting the box
         if (hit.collider != null && hit.collider.gameObject.tag == "pushable")
         {
+            // Turning straight onto another box lets go of the one held.
+            if (box != null && box != hit.collider.gameObject)
+            {
+                box.GetComponent<BoxPushed>().beingPushed = false;
+                box.GetComponent<BoxPushed>().SetParent(null);
+            }
             box = hit.collider.gameObject;
             box.GetComponent<BoxPushed>().beingPushed = true;
             box.GetComponent<BoxPushed>().SetParent(transform);

@@ -39,9 +39,10 @@ public class EmotionPuzzleTests
 
         // The final check's text shows the dialog again, and its last R opens the selection menu.
         scene.manager.isFinal = true;
-        Level1Manager.SetDialog(new TextAsset("B\nWhat should I do?"));
+        Level1Manager.SetDialog(new TextAsset("B\r\nWhat should I do?"));
         Scene.Run(1);
         Assert.Equal("What should I do?", dialog.textLabel.text);
+        Assert.Same(dialog.face02, dialog.faceImage.texture);
         Scene.Press(KeyCode.R);
         Assert.True(dialog.selectionBox.activeSelf);
         Assert.True(dialog.gameObject.activeSelf);
@@ -66,6 +67,9 @@ public class EmotionPuzzleTests
     public void TakingActionsCostsHeartsChangesLevelsAndFinishesTheLevel()
     {
         Level1Scene scene = Started();
+        // A second manager is destroyed and leaves the first as the one the static calls use.
+        Level1Scene.Add<Level1Manager>("second manager");
+        Host.Frame(0.02f);
         scene.manager.isFinal = true;
         scene.dialog.OpenActionMenu();
 

@@ -112,6 +112,18 @@ public class SurroundingsTests
         Assert.Null(box.transform.parent);
         pusher.transform.position = new Vector2(3, 0);
         Assert.Equal(2, box.transform.position.x, 0.01);
+
+        // Turning straight onto another box lets go of the first.
+        BoxPushed other = Level1Scene.Add<BoxPushed>("other box", 4, 1, "pushable");
+        other.gameObject.AddComponent<BoxCollider2D>();
+        other.gameObject.layer = 9;
+        Host.Frame(0.02f);
+        Assert.True(box.beingPushed);
+        character.Facing = 1;
+        Host.Frame(0.02f);
+        Assert.True(other.beingPushed);
+        Assert.False(box.beingPushed);
+        Assert.Null(box.transform.parent);
     }
 
     [Fact]

@@ -29,6 +29,14 @@ namespace UnityEngine
         public static void Quit() => Host.QuitCalled = true;
     }
 
+    // A running coroutine, as StartCoroutine returns it for StopCoroutine.
+    public class Coroutine
+    {
+        internal Coroutine()
+        {
+        }
+    }
+
     public class WaitForSeconds
     {
         internal readonly float seconds;

@@ -101,7 +101,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+
+        public void StopCoroutine(Coroutine routine) => Host.StopCoroutine(routine);
     }
 
     // Position is kept relative to the parent, so a parent's move carries its children.
