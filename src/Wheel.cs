@@ -10,7 +10,7 @@ public class Wheel : DeviceTrigger
     public bool end = false;
     
 
-    private Vector3 defAnger;
+    private Vector3 defAngles;
 
     private float angleRotated = 0f;
     
@@ -18,7 +18,7 @@ public class Wheel : DeviceTrigger
     // Start is called before the first frame update
     void Start()
     {
-       defAnger = transform.eulerAngles;
+       defAngles = transform.eulerAngles;
     }
 
     // Update is called once per frame
